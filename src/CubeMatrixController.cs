@@ -579,11 +579,12 @@ public class CubeMatrixController : MonoBehaviour {
 			
 		}else{
 			GameController.instance.movingUnlock();
-			GameController.instance.m_round = 0;
 			
 		    DataManager.instance.CubeToStringJson(findAllChildren());
 			DataManager.instance.setStepLeft(GameController.instance.m_step);
 			DataManager.instance.BestComboChangeOrNot(GameController.instance.m_round);
+			GameController.instance.m_round = 0;
+			levelCheckTime();
 			//检验是否需要补充方块
 			if (checkIsEmptyCube())
             {

@@ -1,0 +1,7 @@
+// Stand-in for the FingerGestures plug-in's SwipeGesture: what a recognised swipe hands to OnSwipe.
+using UnityEngine;
+
+public class SwipeGesture {
+    public GameObject StartSelection;//the object under the finger where the swipe began
+    public Vector2 Move;//the swipe's move on the screen
+}
