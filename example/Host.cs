@@ -112,7 +112,8 @@ public static class Host {
         for (int n = 8; n >= -1; n--) {
             s.Append(n.ToString().PadLeft(2) + " |");
             for (int m = -1; m <= 8; m++) {
-                s.Append((Cell(m, n) == 0 ? "." : Cell(m, n).ToString()).PadLeft(7));
+                int cube = Cell(m, n);
+                s.Append((cube == 0 ? "." : cube.ToString()).PadLeft(7));
             }
             s.AppendLine();
         }
