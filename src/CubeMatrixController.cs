@@ -1120,6 +1120,7 @@ public class CubeMatrixController : MonoBehaviour {
         if (!isHaveCubeAt(m, n)) { return; }
 		
 		//开始消除
+        GameObject centerObj = returnCubeAt(m, n);
         removeCubeAt(m, n);
         List<GameObject> around = findaroundCube(m, n);
         foreach (GameObject mgobj in around)
@@ -1131,7 +1132,10 @@ public class CubeMatrixController : MonoBehaviour {
 
         
 
-		DataManager.instance.CubeToStringJson(findAllChildren());
+		//消除中的方块还在矩阵里, 不存
+		List<GameObject> cubes = findAllChildren();
+		cubes.RemoveAll(c => c == centerObj || around.Contains(c));
+		DataManager.instance.CubeToStringJson(cubes);
 		DataManager.instance.item02_used();
 		m_lblManager.update_lbltxtitem02();
     }
@@ -1206,8 +1210,11 @@ public class CubeMatrixController : MonoBehaviour {
     {
         if (!isHaveCubeAt(m, n)) { return; }
 
+        GameObject removedObj = returnCubeAt(m, n);
         removeCubeAt(m, n);
-        DataManager.instance.CubeToStringJson(findAllChildren());
+        List<GameObject> cubes = findAllChildren();
+        cubes.Remove(removedObj);
+        DataManager.instance.CubeToStringJson(cubes);
 	
 		DataManager.instance.item03_used();
 		m_lblManager.update_lbltxtitem03();

@@ -194,6 +194,8 @@ public class GameTests {
         Assert.Equal(8, Host.Cell(5, 5));
         Assert.Equal("0", Label("lbltxtitem02"));
         Assert.False(Host.game.btnItem02.GetComponent<btnController>().selectedState.activeSelf);
+        Host.Load();
+        Assert.Equal(0, Enumerable.Range(2, 3).Sum(m => Enumerable.Range(2, 3).Sum(n => Host.Cell(m, n))));
     }
 
     [Fact]
@@ -216,6 +218,8 @@ public class GameTests {
         Assert.Equal(4, Host.Cell(3, 2));
         Assert.Equal("0", Label("lbltxtitem03"));
         Assert.False(Host.game.btnItem03.GetComponent<btnController>().selectedState.activeSelf);
+        Host.Load();
+        Assert.Equal(0, Host.Cell(3, 3));
     }
 
     [Theory]
