@@ -1145,52 +1145,52 @@ public class CubeMatrixController : MonoBehaviour {
         List<GameObject> reslut = new List<GameObject>();
         //cube_(_1_2_)(Clone)
 
-        GameObject obj1 = returnCubeAt(m + 1, n + 1);
-        if (obj1 != null)
+        GameObject upRightObj = returnCubeAt(m + 1, n + 1);
+        if (upRightObj != null)
         {
-            reslut.Add(obj1);
+            reslut.Add(upRightObj);
         }
 
-        GameObject obj45 = returnCubeAt(m - 1, n - 1);
-        if (obj45 != null)
+        GameObject downLeftObj = returnCubeAt(m - 1, n - 1);
+        if (downLeftObj != null)
         {
-            reslut.Add(obj45);
+            reslut.Add(downLeftObj);
         }
 
-        GameObject obj90 = returnCubeAt(m + 1, n - 1);
-        if (obj90 != null)
+        GameObject downRightObj = returnCubeAt(m + 1, n - 1);
+        if (downRightObj != null)
         {
-            reslut.Add(obj90);
+            reslut.Add(downRightObj);
         }
 
-        GameObject obj135 = returnCubeAt(m - 1, n + 1);
-        if (obj135 != null)
+        GameObject upLeftObj = returnCubeAt(m - 1, n + 1);
+        if (upLeftObj != null)
         {
-            reslut.Add(obj135);
+            reslut.Add(upLeftObj);
         }
 
-        GameObject obj180 = returnCubeAt(m + 1, n);
-        if (obj180 != null)
+        GameObject rightObj = returnCubeAt(m + 1, n);
+        if (rightObj != null)
         {
-            reslut.Add(obj180);
+            reslut.Add(rightObj);
         }
 
-        GameObject obj229 = returnCubeAt(m - 1, n);
-        if (obj229 != null)
+        GameObject leftObj = returnCubeAt(m - 1, n);
+        if (leftObj != null)
         {
-            reslut.Add(obj229);
+            reslut.Add(leftObj);
         }
 
-        GameObject obj270 = returnCubeAt(m, n + 1);
-        if (obj270 != null)
+        GameObject upObj = returnCubeAt(m, n + 1);
+        if (upObj != null)
         {
-            reslut.Add(obj270);
+            reslut.Add(upObj);
         }
 
-        GameObject obj315 = returnCubeAt(m, n - 1);
-        if (obj315 != null)
+        GameObject downObj = returnCubeAt(m, n - 1);
+        if (downObj != null)
         {
-            reslut.Add(obj315);
+            reslut.Add(downObj);
         }
 
         return reslut;
