@@ -723,8 +723,8 @@ public class CubeMatrixController : MonoBehaviour {
                 moveTo(returnCubeAt(i,-1) ,i  ,8);
 				
                 //新加矩阵
-                GameObject cube45 = creatAcubeAt(i, -1);
-                cube45.transform.SetParent(MaxtixItemsObj.transform);
+                GameObject cube = creatAcubeAt(i, -1);
+                cube.transform.SetParent(MaxtixItemsObj.transform);
 			}else{
 				if(recordCubeIsNotExistNum>=1){
                     //新加矩阵
@@ -767,8 +767,8 @@ public class CubeMatrixController : MonoBehaviour {
 				removeCubeAt(i ,-1);
                 moveTo(returnCubeAt(i,8) ,i  ,-1);
                 //新加矩阵
-                GameObject cube67 = creatAcubeAt(i, 8);
-                cube67.transform.SetParent(MaxtixItemsObj.transform);
+                GameObject cube = creatAcubeAt(i, 8);
+                cube.transform.SetParent(MaxtixItemsObj.transform);
 			}else{
 				if(recordCubeIsNotExistNum>=1){
 					//新加矩阵
@@ -807,8 +807,8 @@ public class CubeMatrixController : MonoBehaviour {
 				removeCubeAt(-1 ,i);
                 moveTo(returnCubeAt(8,i) ,-1  ,i);
                 //新加矩阵
-                GameObject cube8 = creatAcubeAt(8, i);
-                cube8.transform.SetParent(MaxtixItemsObj.transform);
+                GameObject cube = creatAcubeAt(8, i);
+                cube.transform.SetParent(MaxtixItemsObj.transform);
 			}else{
 				if(recordCubeIsNotExistNum>=1){
 					//新加矩阵
@@ -848,8 +848,8 @@ public class CubeMatrixController : MonoBehaviour {
 				removeCubeAt(8 ,i);
                 moveTo(returnCubeAt(-1,i) ,8  ,i);
                 //新加矩阵
-                GameObject cube000 = creatAcubeAt(-1, i);
-                cube000.transform.SetParent(MaxtixItemsObj.transform);
+                GameObject cube = creatAcubeAt(-1, i);
+                cube.transform.SetParent(MaxtixItemsObj.transform);
 			}else{
 				if(recordCubeIsNotExistNum>=1){
 					//新加矩阵
