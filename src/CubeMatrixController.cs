@@ -283,8 +283,6 @@ public class CubeMatrixController : MonoBehaviour {
 			return;
 		} 
 		
-		GameObject gameObj = gesture.StartSelection;
-
         //get the swipe angle 
         float angle = Mathf.Atan2(gesture.Move.normalized.y, gesture.Move.normalized.x) * Mathf.Rad2Deg;  
         
@@ -531,7 +529,6 @@ public class CubeMatrixController : MonoBehaviour {
     {
 		yield return new WaitForSeconds(waittime);
 		bool bNeed = false;
-		int times = 1;
 		int totle =0;
 		
 		List<GameObject> SameColorNeighborCubeDone = new List<GameObject>(); 
@@ -561,7 +558,6 @@ public class CubeMatrixController : MonoBehaviour {
 						}
 						SameColorNeighborCubeDone.Add(oneSameCube);
 						
-						times++;
 						totle+= whichCube_num;
 							
 					}

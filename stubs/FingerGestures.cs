@@ -2,6 +2,5 @@
 using UnityEngine;
 
 public class SwipeGesture {
-    public GameObject StartSelection;//the object under the finger where the swipe began
     public Vector2 Move;//the swipe's move on the screen
 }
