@@ -80,7 +80,7 @@ public class CubeMatrixController : MonoBehaviour {
 		m=m-4;
 		n=n-4;
 		Vector2 pos = new  Vector2(m*movestep+0.3f,n*movestep+0.3f);
-		GameObject newcube = Instantiate(cubeType,pos,Quaternion.identity) as GameObject;
+		GameObject newcube = Instantiate(cubeType,pos,Quaternion.identity);
         newcube.transform.SetParent(MaxtixItemsObj.transform);
 		newcube.transform.localScale = new Vector3(0.1f,0.1f,0.1f);
 		HOTween.To(newcube.transform,
@@ -158,7 +158,7 @@ public class CubeMatrixController : MonoBehaviour {
         m = m - 4;
         n = n - 4;
         Vector2 pos = new Vector2(m * movestep + 0.3f, n * movestep + 0.3f);
-        GameObject newcube = Instantiate(cubeType, pos, Quaternion.identity) as GameObject;
+        GameObject newcube = Instantiate(cubeType, pos, Quaternion.identity);
         newcube.transform.SetParent(MaxtixItemsObj.transform);
         newcube.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
         HOTween.To(newcube.transform,
@@ -676,7 +676,7 @@ public class CubeMatrixController : MonoBehaviour {
     }
 
     private GameObject returnMiddleObjInList(List<GameObject> c_list){
-		int haftindex = (int)Mathf.Floor(c_list.Count/2);
+		int haftindex = c_list.Count/2;
 		return c_list[haftindex];
     }
 

@@ -250,10 +250,6 @@ namespace UnityEngine {
         public static float Atan2(float y, float x) {
             return (float)Math.Atan2(y, x);
         }
-
-        public static float Floor(float f) {
-            return (float)Math.Floor(f);
-        }
     }
 
     public static class Debug {
